@@ -425,7 +425,7 @@ public class ArtefactsManager : MonoBehaviour
 				case ArtefactPower.p6_fireball:
 					// Fireball needs a target, so the artefact is only armed here and fired from
 					// FireClickableArtefact on the next monster tap.
-					ObjectLinks.instance.dungeonMessage.Show("Select target monster");
+					ObjectLinks.instance.dungeonMessage.Show("Select target monster", -1, null, false);
 					artefactReadyToFire = artefact;
 					tappedArtefactSlot = _artefactSlot;
 					break;

@@ -52,6 +52,9 @@ public class InGameMenu : MonoBehaviour {
         questsInGame.SetActive(_show);
         bottomBgr.Go(_show);
         topBgr.Go(_show);
+        if(_show){
+            RefreshButtonsStatus();
+        }
     }
 
     public void RefreshButtonsStatus(){

@@ -255,12 +255,10 @@ public class TreasureManager : MonoBehaviour {
         Treasure _treasure = null;
         int _amount = 0;
 
-        // The amount is computed while _treasure is still null; the treasure is only picked on the
-        // next line.
-        _amount = Calculations.MaterialFromChest(_treasure);
-
         // The treasure is drawn by weight from the current menu area's materials.
         _treasure = Globals.actualMenuArea.area.FindTreasureByWeight(Globals.actualMenuArea.area.materialsInArea);       
+
+        _amount = Calculations.MaterialFromChest(_treasure);
 
         rewardImage.sprite = _treasure.treasureSprite;
         treasureAmountText.text = Helpers.NumberToString(_amount);
@@ -274,13 +272,13 @@ public class TreasureManager : MonoBehaviour {
         Treasure _treasure = null;
         int _amount = 1;
 
-        _amount = Calculations.GemsFromChest(_treasure);
-        
         // selectedChar is 1-based here; 0 would give index -1.
         Area _area = MainMenu.instance.menuAreas[Globals.playerStats.selectedChar - 1].area;
         // The list is taken from the actual menu area while the pick is made through the selected
         // character's area.
         _treasure = _area.FindTreasureByWeight(Globals.actualMenuArea.area.gemsInArea);
+
+        _amount = Calculations.GemsFromChest(_treasure);
 
         rewardImage.sprite = _treasure.treasureSprite;
         treasureAmountText.text = Helpers.NumberToString(_amount);

@@ -1,0 +1,19 @@
+public enum ArtefactPower
+{
+	p1_criticalStrike,
+	p2_reduceEnemySTR,
+	p3_healAfterAttack,
+	p4_poison,
+	p5_reflectAttack,
+	p6_fireball,
+	p7_stun,
+	p8_doubleHit,
+	p9_demoralize,
+	p10_hitMonstersAround,
+	p11_hitNewlyAppearedMonsters,
+	p12_seeingEye,
+	p14_block,
+	p15_massAttack,
+	p16_heal,
+	p17_shield
+}

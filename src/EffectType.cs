@@ -1,0 +1,6 @@
+public enum EffectType
+{
+	nothing,
+	lightning,
+	fireball
+}

@@ -57,6 +57,19 @@ public class JobTests
 		return monster;
 	}
 
+	/// <summary>
+	/// The first monster of the floor, as Monster gives it, once the others have died.
+	/// </summary>
+	internal static MonsterLocation LastMonster(int _hp, int _strength)
+	{
+		MonsterLocation monster = Monster(_hp, _strength);
+		foreach (MonsterLocation other in AreaManager.instance.locations.Select(l => l.monsterLocation).Where(m => m.monster != null && m != monster).ToArray())
+		{
+			other.Die();
+		}
+		return monster;
+	}
+
 	[Fact]
 	public void StartShowsTheMainMenuAndOpensTheFirstDungeon()
 	{
@@ -88,11 +101,7 @@ public class JobTests
 		StartDungeon();
 		Tap("r2c2");
 		Assert.False(AreaManager.instance.locations[5].hidden);
-		MonsterLocation monster = Monster(20, 2);
-		foreach (MonsterLocation other in AreaManager.instance.locations.Select(l => l.monsterLocation).Where(m => m.monster != null && m != monster).ToArray())
-		{
-			other.Die();
-		}
+		MonsterLocation monster = LastMonster(20, 2);
 		Tap(monster.location.name);
 		Assert.Contains("hit " + monster.location.name + " \"-11\"", Screen());
 		Assert.Contains("hit player \"-2\"", Screen());
@@ -141,11 +150,7 @@ public class JobTests
 	{
 		StartDungeon();
 		Globals.actualDungeonFloor = 10;
-		MonsterLocation monster = Monster(1, 1);
-		foreach (Location location in AreaManager.instance.locations.Where(l => l.monsterLocation.monster != null && l != monster.location))
-		{
-			location.monsterLocation.Die();
-		}
+		MonsterLocation monster = LastMonster(1, 1);
 		Tap(monster.location.name);
 		Assert.Contains(monster.location.name + " <chest> [tap]", Screen());
 		Tap(monster.location.name);

@@ -274,9 +274,7 @@ public class TreasureManager : MonoBehaviour {
 
         // selectedChar is 1-based here; 0 would give index -1.
         Area _area = MainMenu.instance.menuAreas[Globals.playerStats.selectedChar - 1].area;
-        // The list is taken from the actual menu area while the pick is made through the selected
-        // character's area.
-        _treasure = _area.FindTreasureByWeight(Globals.actualMenuArea.area.gemsInArea);
+        _treasure = _area.FindTreasureByWeight(_area.gemsInArea);
 
         _amount = Calculations.GemsFromChest(_treasure);
 

@@ -54,7 +54,7 @@ public static class LoadSave
 	public static void SaveLastTreasureGeneration(bool _save)
 	{
 		Globals.playerStats.lastTreasureGeneration = DateTime.Now;
-		PlayerPrefs.SetString("LastTreasureGeneration", DateTime.Now.ToBinary().ToString());
+		PlayerPrefs.SetString("LastTreasureGeneration", Globals.playerStats.lastTreasureGeneration.ToBinary().ToString());
 		Save(_save);
 	}
 

@@ -201,7 +201,7 @@ public class AreaManager : MonoBehaviour
 	/// Poison hits only the poisoned monsters with its strength; other artefacts hit every shown
 	/// monster, with the player's strength when _strength is 0.
 	/// </summary>
-	public void HitAllMOnsters(int _strength, Artefact _artefact)
+	public void HitAllMonsters(int _strength, Artefact _artefact)
 	{
 		foreach (MonsterLocation monster in ShownMonsters())
 		{

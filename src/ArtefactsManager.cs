@@ -304,7 +304,7 @@ public class ArtefactsManager : MonoBehaviour
 					}
 					if (artefact.artefactPower == ArtefactPower.p4_poison)
 					{
-						AreaManager.instance.HitAllMOnsters(artefact.strength, artefact);
+						AreaManager.instance.HitAllMonsters(artefact.strength, artefact);
 					}
 					if (artefact.artefactPower == ArtefactPower.p7_stun)
 					{
@@ -439,7 +439,7 @@ public class ArtefactsManager : MonoBehaviour
 					SoundManager.instance.PlaySoundArtefactFired();
 					break;
 				case ArtefactPower.p15_massAttack:
-					AreaManager.instance.HitAllMOnsters(0, artefact);
+					AreaManager.instance.HitAllMonsters(0, artefact);
 					break;
 				case ArtefactPower.p16_heal:
 					int hpToAdd = artefact.strength;

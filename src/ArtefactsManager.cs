@@ -83,11 +83,11 @@ public class ArtefactsManager : MonoBehaviour
 	/// <summary>
 	/// Turns left before seeing-eye hides the enemies again; zero means the effect is not active.
 	/// </summary>
-	private int seeingEyeCountDown;
-	public int _seeingEyeCountDown
+	private int _seeingEyeCountDown;
+	public int seeingEyeCountDown
 	{
-		get{ return seeingEyeCountDown; }
-		set{ seeingEyeCountDown = value; }
+		get{ return _seeingEyeCountDown; }
+		set{ _seeingEyeCountDown = value; }
 	}
 
 	public Text selectMonsterText;

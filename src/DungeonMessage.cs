@@ -15,8 +15,8 @@ public class DungeonMessage : MonoBehaviour {
     /// Show.
     /// </summary>
     Queue textsQueue = new Queue(15);
+    Queue rewardAmountsQueue = new Queue(15);
     Queue rewardGoldQueue = new Queue(15);
-    Queue doReward = new Queue(15);
     Queue rewardSprites = new Queue(15);
     public Text messageText;
     public Text rewardText;
@@ -31,10 +31,8 @@ public class DungeonMessage : MonoBehaviour {
     bool ready = true;
     public void Show(string _text, int _rewardAmount, Sprite _rewardSprite, bool _rewardGold){
         textsQueue.Enqueue(_text);
-        // This queue holds the reward amount, not a gold flag.
-        rewardGoldQueue.Enqueue(_rewardAmount);
-        // This queue holds the gold flag.
-        doReward.Enqueue(_rewardGold);
+        rewardAmountsQueue.Enqueue(_rewardAmount);
+        rewardGoldQueue.Enqueue(_rewardGold);
         rewardSprites.Enqueue(_rewardSprite);
         if(ready){
             GoShow();
@@ -43,8 +41,8 @@ public class DungeonMessage : MonoBehaviour {
 
     void GoShow(){
         ready = false;
-        rewardAmount = (int)rewardGoldQueue.Dequeue();
-        rewardGold = (bool)doReward.Dequeue();
+        rewardAmount = (int)rewardAmountsQueue.Dequeue();
+        rewardGold = (bool)rewardGoldQueue.Dequeue();
         rewardText.text = Helpers.NumberToString(rewardAmount);
         messageText.text = (string)textsQueue.Dequeue();
         rewardImage.sprite = (Sprite)rewardSprites.Dequeue();

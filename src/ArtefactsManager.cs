@@ -383,7 +383,7 @@ public class ArtefactsManager : MonoBehaviour
 
 		// Heals a percentage of base HP plus armor, e.g. 80 HP plus 20 armor at strength 10
 		// restores 10.
-		RewardsManager.instance.RewardHP(Mathf.RoundToInt((baseHP + armorPowerTotal)*((float)_strength/100f)));
+		RewardsManager.instance.RewardHP(Mathf.RoundToInt((baseHP + armorPowerTotal)*(_strength/100f)));
 		SoundManager.instance.PlaySoundArtefactFired();
 	}
 	
@@ -406,7 +406,7 @@ public class ArtefactsManager : MonoBehaviour
 	{
 		// Damage is sent as a percent of the monster's initial HP: strength 4 against 40 HP gives
 		// koef 0.5, passed as 51.
-		float koef = ((float)_monster.monsterStrength * 5f) / (_monster.monsterInitialHP);
+		float koef = (_monster.monsterStrength * 5f) / (_monster.monsterInitialHP);
 		
 		// Short delay so the reflected hit lands after the monster's own attack animation starts.
 		yield return new WaitForSeconds(0.15f);
@@ -442,8 +442,7 @@ public class ArtefactsManager : MonoBehaviour
 					AreaManager.instance.HitAllMonsters(0, artefact);
 					break;
 				case ArtefactPower.p16_heal:
-					int hpToAdd = artefact.strength;
-					RewardsManager.instance.RewardHP(Mathf.RoundToInt((float)hpToAdd));
+					RewardsManager.instance.RewardHP(artefact.strength);
 					SoundManager.instance.PlaySoundHealth();
 					break;
 			}

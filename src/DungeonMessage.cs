@@ -48,13 +48,13 @@ public class DungeonMessage : MonoBehaviour {
         rewardImage.sprite = (Sprite)rewardSprites.Dequeue();
         rewardImage.enabled = false;
         rewardText.enabled = false;
-        Vector2 tmpVector2 = origMessageOnPos;
+        Vector2 onScreenPos = origMessageOnPos;
         if(!rewardGold){
             // Messages without gold sit 40 units higher because no reward row is shown.
-            tmpVector2.y += 40f;
+            onScreenPos.y += 40f;
         
         }
-        messageMoveScript.onScreenPos = tmpVector2;
+        messageMoveScript.onScreenPos = onScreenPos;
         window.Show(0f);
         StartCoroutine(HideMessageCoroutine());
     }

@@ -58,18 +58,18 @@ public class InGameMenu : MonoBehaviour {
     }
 
     public void RefreshButtonsStatus(){
-        bool tmpBool = false;
+        bool upgradeAvailable = false;
         for (int i = 0; i < Globals.playerStats.equipmentLevels.Length; i++)
         {
             // Warns only for equipment already owned (level above 0) that can be upgraded;
             // equipmentLevels must not be longer than the equipment array.
             if(Globals.playerStats.equipmentLevels[i] > 0 && EquipmentManager.instance.equipment[i].CanBeUpgraded(true)){
-                tmpBool = true;
+                upgradeAvailable = true;
                 break;
             }
         }
         
-        ObjectLinks.instance.equipmentWarning.SetActive(tmpBool);
+        ObjectLinks.instance.equipmentWarning.SetActive(upgradeAvailable);
         ObjectLinks.instance.questsWarning.SetActive(QuestsManager.instance.ExistsClaimableQuest());
     }
 }

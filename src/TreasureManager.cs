@@ -84,27 +84,27 @@ public class TreasureManager : MonoBehaviour {
     /// result.
     /// </summary>
     public RectTransformFloat GetTreasurePrefab(){
-        RectTransformFloat tmpRTR = null;
+        RectTransformFloat freePrefab = null;
         
         foreach(RectTransformFloat rtf in treasurePrefabsList){
             if(!rtf.gameObject.activeSelf &&  !rtf.assigned){
-                tmpRTR = rtf;
+                freePrefab = rtf;
                 break;
             }
         }
 
-        return tmpRTR;
+        return freePrefab;
     }
 
     /// <summary>
     /// Returns 0 for an empty array or when every index is 0 or negative, so the loaded array
     /// always has at least index 0.
     /// </summary>
-    public int FindHighestIndex(Treasure[] _aArray){
+    public int FindHighestIndex(Treasure[] _array){
         int _index = 0;
-        for(int i=0; i<_aArray.Length; i++){
-            if(_aArray[i].index > _index){
-                _index = _aArray[i].index;
+        for(int i=0; i<_array.Length; i++){
+            if(_array[i].index > _index){
+                _index = _array[i].index;
             }
         }
         return _index;
@@ -339,13 +339,13 @@ public class TreasureManager : MonoBehaviour {
     /// </summary>
     public Treasure FindTreasureByIndex(Treasure[] _array, int _index){
         int i = 0;
-        Treasure tmpT = null;
-        while(tmpT == null && i < _array.Length){
+        Treasure treasure = null;
+        while(treasure == null && i < _array.Length){
             if(_index == _array[i].index){
-                tmpT = _array[i];
+                treasure = _array[i];
             }
             i++;
         }
-        return tmpT;
+        return treasure;
     }
 }

@@ -31,8 +31,8 @@ public class InGameMenu : MonoBehaviour {
     }
 
     public void Refresh(){
-        // Fill assumes 10 floors, so floor 5 fills half.
-        dungeonInfo.fillAmount = Globals.actualDungeonFloor/10f;
+        // Floor 5 of 10 fills half.
+        dungeonInfo.fillAmount = Globals.actualDungeonFloor/(float)AreaManager.instance.floorsCount;
     }
 
     /// <summary>

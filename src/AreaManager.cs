@@ -216,7 +216,7 @@ public class AreaManager : MonoBehaviour
 	/// 1: stunned monsters count down a turn; 2: every shown monster loses the artefact's strength,
 	/// down to 1.
 	/// </summary>
-	public void DoSomethingWithAllEnemies(Artefact _artefact, int _action)
+	public void ApplyArtefactToAllEnemies(Artefact _artefact, int _action)
 	{
 		foreach (MonsterLocation monster in ShownMonsters())
 		{

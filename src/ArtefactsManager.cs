@@ -308,7 +308,7 @@ public class ArtefactsManager : MonoBehaviour
 					}
 					if (artefact.artefactPower == ArtefactPower.p7_stun)
 					{
-						AreaManager.instance.DoSomethingWithAllEnemies(artefact, 1);
+						AreaManager.instance.ApplyArtefactToAllEnemies(artefact, 1);
 					}
 				}
 			}
@@ -431,7 +431,7 @@ public class ArtefactsManager : MonoBehaviour
 					break;
 				case ArtefactPower.p9_demoralize:
 					SoundManager.instance.PlaySoundArtefactFired();
-					AreaManager.instance.DoSomethingWithAllEnemies(artefact, 2);
+					AreaManager.instance.ApplyArtefactToAllEnemies(artefact, 2);
 					break;
 				case ArtefactPower.p12_seeingEye:
 					seeingEyeCountDown = artefact.strength;

@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of shared/JOBS.md, through the scene as play/ builds and runs it.
+/// One test a job, through the scene as play/ builds and runs it.
 /// </summary>
 public class JobTests
 {
